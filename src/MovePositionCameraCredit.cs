@@ -1,0 +1,30 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class MovePositionCameraCredit : MonoBehaviour
+{
+    public Transform camTransform;
+    public Camera cam;
+
+    private void FixedUpdate()
+    {
+        // Scrolls down 4 units per second until y reaches 24.8.
+        if (camTransform.position.y > 24.8)
+        {
+            camTransform.position += new Vector3(0, -4f * Time.deltaTime);
+            return;
+        }
+        // Runs on every fixed step once the camera has stopped, so a new load coroutine starts
+        // each step during the half-second wait.
+        StartCoroutine(LoadNextScene());
+    }
+
+    public IEnumerator LoadNextScene()
+    {
+        yield return new WaitForSeconds(0.5f);
+        // Loads the scene at build index -1 as written.
+        SceneManager.LoadScene(-1);
+    }
+}
