@@ -22,7 +22,7 @@ public static class Scenes
 
     private static void MainScene()
     {
-        Shared("MainScene", 0, 1);
+        Shared("MainScene");
         // The ground under the player's place at each level: level 0, then those SceneSystem sets.
         Ground(-5, 12, 0.5f);
         Ground(15, 30, 3.5f);
@@ -147,7 +147,7 @@ public static class Scenes
     // A side scene: what every scene has, the ground, and the exit back to the main scene.
     private static SceneSystemAlternative Side(string name, bool canTriggerMain)
     {
-        Shared(name, 0, 1);
+        Shared(name);
         Ground(-10, 20, 0.5f);
         camera = null;
         SceneSystemAlternative exit = new GameObject("SceneSystemAlternative").AddComponent<SceneSystemAlternative>();
@@ -161,12 +161,12 @@ public static class Scenes
         return exit;
     }
 
-    // The player with its two ground checkers, the music and the fade screen.
-    private static void Shared(string name, float x, float y)
+    // The player at (0, 1) with its two ground checkers below its box, the music and the fade screen.
+    private static void Shared(string name)
     {
         current = name;
         GameObject body = new GameObject("Player");
-        body.transform.position = new Vector3(x, y);
+        body.transform.position = new Vector3(0, 1);
         body.AddComponent<BoxCollider2D>();
         player = body.AddComponent<PlayerMovement>();
         player.moveSpeed = 250;
@@ -174,9 +174,9 @@ public static class Scenes
         player.rb = body.AddComponent<Rigidbody2D>();
         player.animator = body.AddComponent<Animator>();
         player.spriteRenderer = body.AddComponent<SpriteRenderer>();
-        player.groundCheckerLeft = Point(x - 0.4f, y - 0.55f);
+        player.groundCheckerLeft = Point(-0.4f, 0.45f);
         player.groundCheckerLeft.parent = body.transform;
-        player.groundCheckerRight = Point(x + 0.4f, y - 0.55f);
+        player.groundCheckerRight = Point(0.4f, 0.45f);
         player.groundCheckerRight.parent = body.transform;
         GameObject sound = new GameObject("Music");
         music = sound.AddComponent<AudioSource>();

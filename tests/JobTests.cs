@@ -134,7 +134,7 @@ public class JobTests
     [Fact]
     public void Door_stays_without_the_key()
     {
-        string output = Play(2, "wait 160\nright 35\ne 5\n");
+        string output = Play(2, "wait 160\nright 45\ne 5\n");
         Assert.DoesNotContain("Door hidden", output);
         Assert.DoesNotContain("Key hidden", output);
     }
