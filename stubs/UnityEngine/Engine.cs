@@ -56,9 +56,10 @@ namespace UnityEngine
             Input.EndStep();
         }
 
-        internal static List<T> Active<T>()
+        // The components of type T on the active objects, of the whole scene or of the objects given.
+        internal static List<T> Active<T>(IEnumerable<GameObject> among = null)
         {
-            return objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
+            return (among ?? objects).Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
         }
 
         internal static void Run(MonoBehaviour owner, IEnumerator body)
@@ -142,7 +143,7 @@ namespace UnityEngine
             loading = false;
             Console.WriteLine("scene " + index + " " + scenes[index].name + " loaded"
                 + (kept.Count > 0 ? "; kept: " + string.Join(", ", kept.Select(o => o.name)) : ""));
-            foreach (MonoBehaviour behaviour in objects.Skip(first).Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour behaviour in Active<MonoBehaviour>(objects.Skip(first)))
                 Call(behaviour, "Awake");
         }
     }
