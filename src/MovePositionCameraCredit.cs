@@ -7,6 +7,10 @@ public class MovePositionCameraCredit : MonoBehaviour
 {
     public Transform camTransform;
     public Camera cam;
+    /// <summary>
+    /// Guards against starting a second load once the camera has stopped.
+    /// </summary>
+    private bool onLoadingScene;
 
     private void FixedUpdate()
     {
@@ -16,9 +20,11 @@ public class MovePositionCameraCredit : MonoBehaviour
             camTransform.position += new Vector3(0, -4f * Time.deltaTime);
             return;
         }
-        // Runs on every fixed step once the camera has stopped, so a new load coroutine starts
-        // each step during the half-second wait.
-        StartCoroutine(LoadNextScene());
+        if (!onLoadingScene)
+        {
+            onLoadingScene = true;
+            StartCoroutine(LoadNextScene());
+        }
     }
 
     public IEnumerator LoadNextScene()

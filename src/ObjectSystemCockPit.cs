@@ -16,8 +16,9 @@ public class ObjectSystemCockPit : MonoBehaviour
     private void FixedUpdate()
     {
         isTriggeringRight = Physics2D.OverlapPoint(triggerRight.position);
-        // Only the right point, with the sprite facing right, starts the pickup.
-        if(!take.GetBool("Take") && isTriggeringRight && !spriteRenderer.flipX && Input.GetKey(KeyCode.E))
+        // Only the right point, with the sprite facing right, starts the pickup, while the cockpit
+        // is still there.
+        if(!take.GetBool("Take") && objectItself.activeSelf && isTriggeringRight && !spriteRenderer.flipX && Input.GetKey(KeyCode.E))
         {
             StartCoroutine(TakeAction());
         }

@@ -16,16 +16,16 @@ public class ObjectSystemKey : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Right point with the sprite facing right, or left point facing left, starts the pickup;
-        // the return keeps one fixed step from starting two.
+        // Right point with the sprite facing right, or left point facing left, starts the pickup
+        // while the key is still there; the return keeps one fixed step from starting two.
         isTriggeringRight = Physics2D.OverlapPoint(triggerRight.position);
         isTriggeringLeft = Physics2D.OverlapPoint(triggerLeft.position);
-        if (!take.GetBool("Take") && isTriggeringRight && !spriteRenderer.flipX && Input.GetKey(KeyCode.E))
+        if (!take.GetBool("Take") && objectItself.activeSelf && isTriggeringRight && !spriteRenderer.flipX && Input.GetKey(KeyCode.E))
         {
             StartCoroutine(TakeAction());
             return;
         }
-        if (!take.GetBool("Take") && isTriggeringLeft && spriteRenderer.flipX && Input.GetKey(KeyCode.E))
+        if (!take.GetBool("Take") && objectItself.activeSelf && isTriggeringLeft && spriteRenderer.flipX && Input.GetKey(KeyCode.E))
         {
             StartCoroutine(TakeAction());
             return;

@@ -35,9 +35,8 @@ public class ObjectSystemTree : MonoBehaviour
         isTriggering = Physics2D.OverlapArea(triggerRightUp.position, triggerLeftDown.position);
         if (isTriggering)
         {
-            // No check on the carry flag or a done state, so the tree can be felled again while
-            // the area stays occupied.
-            if (!take.GetBool("Take") && !spriteRenderer.flipX && Input.GetKey(KeyCode.E))
+            // Only a standing tree can be felled.
+            if (!take.GetBool("Take") && treeUp.activeSelf && !spriteRenderer.flipX && Input.GetKey(KeyCode.E))
             {
                 StartCoroutine(UnlockPlayerAfterTakkingBricks());
             }

@@ -15,6 +15,10 @@ public class PlayerMovement : MonoBehaviour
     /// </summary>
     private bool _isLocked = false;
     private Vector3 _velocity = Vector3.zero;
+    /// <summary>
+    /// Jump press read each frame in Update and kept for the next fixed step.
+    /// </summary>
+    private bool _jumpPressed;
     public Rigidbody2D rb;
     public Animator animator;
     public SpriteRenderer spriteRenderer;
@@ -51,9 +55,7 @@ public class PlayerMovement : MonoBehaviour
             // Scaled by the fixed step time, so moveSpeed must be large to give usable velocity.
             float hzMovement = Input.GetAxis("Horizontal") * moveSpeed * Time.deltaTime;
 
-            // GetButtonDown is read in FixedUpdate, so a press that falls between fixed steps can
-            // be missed.
-            if (Input.GetButtonDown("Jump") && isGrounded
+            if (_jumpPressed && isGrounded
                 && !animator.GetBool("isJumping"))
             {
                 isJumping = true;
@@ -72,6 +74,13 @@ public class PlayerMovement : MonoBehaviour
             rb.velocity = new Vector2(0, rb.velocity.y);
             isGrounded = true;
         }
+        _jumpPressed = false;
+    }
+
+    private void Update()
+    {
+        if (Input.GetButtonDown("Jump"))
+            _jumpPressed = true;
     }
     public IEnumerator Jump()
     {

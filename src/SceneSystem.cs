@@ -31,6 +31,10 @@ public class SceneSystem : MonoBehaviour
     public GameObject removeByDescendantLeaf2;
     public AudioSource musique;
     public FadeAudioSource fadeSystemAudio;
+    /// <summary>
+    /// Guards against starting a second load while the area stays occupied.
+    /// </summary>
+    private bool onLoadingScene;
 
 
     private void Start()
@@ -88,10 +92,9 @@ public class SceneSystem : MonoBehaviour
                 break;
         }
 
-        // No guard flag: while the area stays occupied, new load and fade coroutines start every
-        // step until the scene changes.
-        if (isTriggeringAlternativeScene)
+        if (isTriggeringAlternativeScene && !onLoadingScene)
         {
+            onLoadingScene = true;
             StartCoroutine(LoadNextScene());
             StartCoroutine(fadeSystemAudio.StartFadeOut(musique, 1.8f));
         }

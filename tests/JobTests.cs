@@ -91,11 +91,13 @@ public class JobTests
     [Fact]
     public void Doorway_locks_the_player_fades_and_loads_the_next_scene()
     {
-        string output = Play(0, "wait 160\nright 70\nright 20\nwait 80\n");
+        string output = Play(0, "wait 160\nright 70\nright 20\nwait 75\nwait 10\n");
         string[] status = Status(output);
         Assert.Equal(At(status[1], "player"), At(status[2], "player"));
+        Assert.Contains("scene MainScene | level 0", status[3]);
+        Assert.Contains("music 0.00", status[3]);
         Assert.Contains("scene 1 bricks loaded", output);
-        Assert.Contains("scene bricks | level 0", status[3]);
+        Assert.Contains("scene bricks | level 0", status[4]);
     }
 
     [Fact]
@@ -126,8 +128,9 @@ public class JobTests
     [Fact]
     public void Key_taken_facing_it_opens_the_door()
     {
-        string output = Play(2, "wait 160\nright e 20\nwait 40\nright 35\ne 1\n");
+        string output = Play(2, "wait 160\nright e 20\nwait 40\nright e 10\nright 25\ne 1\n");
         Assert.Contains("Key hidden\n", output);
+        Assert.True(At(Status(output)[3], "player")[0] > At(Status(output)[2], "player")[0] + 0.5f);
         Assert.Contains("Door hidden\n", output);
     }
 
@@ -142,9 +145,10 @@ public class JobTests
     [Fact]
     public void Tree_felled_facing_right_is_carried()
     {
-        string output = Play(3, "wait 160\nright e 25\nwait 40\n");
+        string output = Play(3, "wait 160\nright e 25\nwait 40\nright e 10\n");
         Assert.Contains("treeUp hidden\nleafReturned hidden\ntreeDown shown\n", output);
         Assert.Contains("carrying True", Status(output)[2]);
+        Assert.True(At(Status(output)[3], "player")[0] > At(Status(output)[2], "player")[0] + 0.5f);
     }
 
     [Fact]
@@ -158,8 +162,8 @@ public class JobTests
     [Fact]
     public void Cockpit_taken_and_placed_at_level_3_leads_to_the_credits()
     {
-        string output = Play(3, ToLevel3 + "right e 20\nwait 40\nright 50\ne 5\nwait 150\n");
-        Assert.Matches("level 3.*\nCockPit hidden\n(.*\n){2}PlacedCockPit shown\n.*\nscene 4 credits loaded", output);
+        string output = Play(3, ToLevel3 + "right e 20\nwait 40\nright e 10\nright 40\ne 5\nwait 150\n");
+        Assert.Matches("level 3.*\nCockPit hidden\n(.*\n){3}PlacedCockPit shown\n.*\nscene 4 credits loaded", output);
     }
 
     [Fact]
