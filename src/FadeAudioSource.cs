@@ -17,11 +17,11 @@ public class FadeAudioSource : MonoBehaviour
         float start = 0;
         while (currentTime < duration)
         {
-            currentTime += Time.deltaTime; ;
+            currentTime += Time.deltaTime;
             // Example: duration 3, target 0.7; after 1.5 s the volume is 0.35. The last step can
             // overshoot the ratio past 1, which Lerp clamps.
             audioSource.volume = Mathf.Lerp(start, targetVolume, currentTime / duration);
-            yield return null; ;
+            yield return null;
         }
         yield break;
     }
@@ -34,9 +34,9 @@ public class FadeAudioSource : MonoBehaviour
         float start = audioSource.volume;
         while (currentTime < duration)
         {
-            currentTime += Time.deltaTime; ;
+            currentTime += Time.deltaTime;
             audioSource.volume = Mathf.Lerp(start, 0, currentTime / duration);
-            yield return null; ;
+            yield return null;
         }
         yield break;
     }

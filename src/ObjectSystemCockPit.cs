@@ -35,7 +35,7 @@ public class ObjectSystemCockPit : MonoBehaviour
 
         yield return new WaitForSeconds(0.8f);
 
-        take.SetBool("Take", false); ;
+        take.SetBool("Take", false);
         playerMove.UnlockMovement();
 
         // The object is hidden only after the 0.8 s animation ends.

@@ -42,7 +42,7 @@ public class ObjectSystemKey : MonoBehaviour
         yield return new WaitForSeconds(0.8f);
 
         take.SetBool("Take", false);
-        playerMove.UnlockMovement(); ;
+        playerMove.UnlockMovement();
 
         // Hides the key only after the animation.
         objectItself.SetActive(false);
