@@ -13,7 +13,7 @@ public class ObjectSystemTree : MonoBehaviour
     public GameObject treeUp;
     public GameObject treeDown;
     public GameObject leafReturned;
-    IEnumerator UnlockPlayerAfterTakkingBricks()
+    IEnumerator UnlockPlayerAfterFellingTree()
     {
         // Sets the shared carry flag as the bricks pickup does, so the tree counts as carried.
         BricksManager.hasBrick = true;
@@ -38,7 +38,7 @@ public class ObjectSystemTree : MonoBehaviour
             // Only a standing tree can be felled.
             if (!take.GetBool("Take") && treeUp.activeSelf && !spriteRenderer.flipX && Input.GetKey(KeyCode.E))
             {
-                StartCoroutine(UnlockPlayerAfterTakkingBricks());
+                StartCoroutine(UnlockPlayerAfterFellingTree());
             }
         }
     }
