@@ -129,8 +129,9 @@ public class JobTests
     public void Key_taken_facing_it_opens_the_door()
     {
         string output = Play(2, "wait 160\nright e 20\nwait 40\nright e 10\nright 25\ne 1\n");
+        string[] status = Status(output);
         Assert.Contains("Key hidden\n", output);
-        Assert.True(At(Status(output)[3], "player")[0] > At(Status(output)[2], "player")[0] + 0.5f);
+        Assert.True(At(status[3], "player")[0] > At(status[2], "player")[0] + 0.5f);
         Assert.Contains("Door hidden\n", output);
     }
 
@@ -147,8 +148,9 @@ public class JobTests
     {
         string output = Play(3, "wait 160\nright e 25\nwait 40\nright e 10\n");
         Assert.Contains("treeUp hidden\nleafReturned hidden\ntreeDown shown\n", output);
-        Assert.Contains("carrying True", Status(output)[2]);
-        Assert.True(At(Status(output)[3], "player")[0] > At(Status(output)[2], "player")[0] + 0.5f);
+        string[] status = Status(output);
+        Assert.Contains("carrying True", status[2]);
+        Assert.True(At(status[3], "player")[0] > At(status[2], "player")[0] + 0.5f);
     }
 
     [Fact]
